@@ -425,7 +425,7 @@ namespace ROTTLauncher
                 }
 
                  // Allow the process to continue in case of just a warning
-                if (statusEnum != ROTTSteamUGCUpdater.UpdatingStatus.NO_ERRORS) {
+                if (statusEnum != ROTTSteamUGCUpdater.UpdatingStatus.OK) {
 
                     // Cancel the update if it's a fatal error.
                     if (done) {
