@@ -54,6 +54,7 @@ namespace ROTTLauncher
             AdvancedOptionsGrid.Visibility = Visibility.Hidden;
 
             GetVersion();
+            CheckForUpdate();
 
         }
 
@@ -61,6 +62,13 @@ namespace ROTTLauncher
         {
             VersionNumberText.Text = "";
 
+            try
+            {
+                VersionNumberText.Text = File.ReadAllText(MainWindow.folderRoot + "\\Binaries\\Win32\\version.txt");
+            }
+            catch
+            {
+            }
         }
 
         void CheckForUpdate()
@@ -129,7 +137,7 @@ namespace ROTTLauncher
 
             PlayClickSound();
 
-            WindowState = WindowState.Minimized;
+            windowReference.WindowState = WindowState.Minimized;
 
 
         }
@@ -575,9 +583,9 @@ namespace ROTTLauncher
                         rottSpinningIcon.Visibility = System.Windows.Visibility.Hidden;
                         CurrentStatusHeaderTextBlock.Visibility = System.Windows.Visibility.Hidden;
                         CurrentStatusTextBlock.Visibility = System.Windows.Visibility.Hidden;
-                    }));
 
-                    GetVersion();
+                        GetVersion();
+                    }));
 
 
                     EnableButtonsDuringUpdate(true);
