@@ -352,7 +352,7 @@ namespace ROTTLauncher
             bAllowHighQualityMaterials = "bAllowHighQualityMaterials=True";
             SkeletalMeshLODBias = "SkeletalMeshLODBias=0";
             DetailMode = "DetailMode=2";
-            MaxDrawDistanceScale = "MaxDrawDistanceScale=1.1";
+            MaxDrawDistanceScale = "MaxDrawDistanceScale=1.0";
             MaxAnisotropy = "MaxAnisotropy=8";
             MaxShadowResolution = "MaxShadowResolution=2048";
             MaxWholeSceneDominantShadowResolution = "MaxWholeSceneDominantShadowResolution=2048";
@@ -360,7 +360,7 @@ namespace ROTTLauncher
             bAllowWholeSceneDominantShadows = "bAllowWholeSceneDominantShadows=True";
             bUseConservativeShadowBounds = "bUseConservativeShadowBounds=False";
             bAllowFracturedDamage = "bAllowFracturedDamage=True";
-            FractureCullDistanceScale = "FractureCullDistanceScale=1.5";
+            FractureCullDistanceScale = "FractureCullDistanceScale=1.0";
             bSmoothFrameRate = "bSmoothFrameRate=False";
             bDisablePhysXHardwareSupport = "bDisablePhysXHardwareSupport=True";
             bPhysXEnabled = "bPhysXEnabled=False";

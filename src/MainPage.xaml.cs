@@ -81,10 +81,12 @@ namespace ROTTLauncher
                 string URL_Path = "https://downloads.example/ROTTVERSION/version.txt";
                 Uri theUri = new Uri(URL_Path);
                 WebRequest theWebRequest = WebRequest.Create(theUri);
-                WebResponse theWebResponse = theWebRequest.GetResponse();
-                Stream theResponseStream = theWebResponse.GetResponseStream();
-                StreamReader theStreamReader = new StreamReader(theResponseStream);
-                newVersion = theStreamReader.ReadToEnd();
+                using (WebResponse theWebResponse = theWebRequest.GetResponse())
+                using (Stream theResponseStream = theWebResponse.GetResponseStream())
+                using (StreamReader theStreamReader = new StreamReader(theResponseStream))
+                {
+                    newVersion = theStreamReader.ReadToEnd();
+                }
             }
             catch
             {
@@ -359,6 +361,7 @@ namespace ROTTLauncher
             bool updateDoneAndReady = false;
             StringBuilder titleBuffer = new StringBuilder(2048);
             StringBuilder fileNameBuffer = new StringBuilder(2048);
+            ROTTSteamUGCUpdater.UpdatingStatus shownWarning = ROTTSteamUGCUpdater.UpdatingStatus.OK;
 
             // When the app is not subscribed there is nothing to sync, so progress is marked
             // complete and the first tick launches the game.
@@ -447,7 +450,12 @@ namespace ROTTLauncher
                         return;
                     } else { // If the error is just a warning, but continue with the game.
                         string diagnosisMessage = string.Format("Subscribed Item Title: {0}\nWarning Message: {1}", titleBuffer.ToString(), ROTTSteamUGCUpdater.UpdatingStatusToHumanReadableString(statusEnum));
-                        System.Windows.MessageBox.Show(diagnosisMessage, "Warning", System.Windows.MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                        // Each warning is shown once: the timer keeps ticking while the box is open.
+                        if (statusEnum != shownWarning)
+                        {
+                            shownWarning = statusEnum;
+                            System.Windows.MessageBox.Show(diagnosisMessage, "Warning", System.Windows.MessageBoxButton.OK, MessageBoxImage.Exclamation);
+                        }
                     }
                 }
 
@@ -515,7 +523,7 @@ namespace ROTTLauncher
         private void LauncherUpdateGame(object sender, MouseButtonEventArgs e)
         {
             // The flag blocks a second patcher from starting while one is running. OutputHandler
-            // clears it when the patch finishes.
+            // clears it when the patch finishes or the patcher's output ends.
             if (!updateInProgress)
             {
                 PlayClickSound();
@@ -560,7 +568,13 @@ namespace ROTTLauncher
         private void OutputHandler(object sender, DataReceivedEventArgs output)
         {
             String data = output.Data;
-            // A null line marks the end of the output stream and is ignored, as are empty lines.
+            // A null line marks the end of the output stream: the patcher has exited, finished or
+            // not, so the buttons come back. Empty lines are ignored.
+            if (data == null)
+            {
+                EnableButtonsDuringUpdate(true);
+                updateInProgress = false;
+            }
             if (!String.IsNullOrEmpty(data))
             {
                 if (data.Contains("ID_CONNECTION_REQUEST_ACCEPTED"))
@@ -623,14 +637,14 @@ namespace ROTTLauncher
 
                     //* Format block count status
                     String[] fileTransferStats = Regex.Replace(msgComponents[5], @"[^0-9/]", "").Split('/');
-                    int fileBytesTransferred = Int32.Parse(fileTransferStats[0]);
-                    int fileBytesTotal = Int32.Parse(fileTransferStats[1]);
+                    long fileBytesTransferred = Int64.Parse(fileTransferStats[0]);
+                    long fileBytesTotal = Int64.Parse(fileTransferStats[1]);
                     String fileStatsReport = GetStatisticsFormattedString(fileBytesTransferred, fileBytesTotal);
 
                     //* Format overall status
                     String[] overallTransferStats = Regex.Replace(msgComponents[6], @"[^0-9/]", "").Split('/');
-                    int overallBytesTransferred = Int32.Parse(overallTransferStats[0]);
-                    int overallBytesTotal = Int32.Parse(overallTransferStats[1]);
+                    long overallBytesTransferred = Int64.Parse(overallTransferStats[0]);
+                    long overallBytesTotal = Int64.Parse(overallTransferStats[1]);
                     String overallStatsReport = GetStatisticsFormattedString(overallBytesTransferred, overallBytesTotal);
 
                     this.Dispatcher.Invoke(new Action(() =>

@@ -181,16 +181,16 @@ namespace ROTTLauncher
                 // In milliseconds: 10 seconds.
                 myReq.Timeout = 10000;
 
-                WebResponse myResp = myReq.GetResponse();
-                Stream respStream = myResp.GetResponseStream();
+                using (WebResponse myResp = myReq.GetResponse())
+                using (Stream respStream = myResp.GetResponseStream())
+                using (StreamReader sr = new StreamReader(respStream))
+                {
+                    string changelog;
 
-                StreamReader sr = new StreamReader(respStream);
+                    changelog = sr.ReadToEnd();
 
-                string changelog;
-
-                changelog = sr.ReadToEnd();
-
-                mainPage.NewsTextBlock.Text = changelog;
+                    mainPage.NewsTextBlock.Text = changelog;
+                }
             }
             catch
             {

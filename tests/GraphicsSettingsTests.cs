@@ -60,6 +60,28 @@ namespace ROTTLauncher.Tests
         }
 
         [Fact]
+        public void APresetShowsItsOwnLabelOnEveryTieredRow()
+        {
+            foreach (string tier in Tiers)
+            {
+                GraphicsSettings settings = NewSettings();
+                // The preset sets its values first; its ini write after that needs the running
+                // window, so its failure here is ignored.
+                Record.Exception(() => settings.SetGraphichSetting(tier.ToLower()));
+
+                foreach (string setting in settings.GetGraphicsPropertiesList())
+                {
+                    GraphicsSettings blank = NewSettings();
+                    Line(setting).SetValue(blank, "");
+                    if (Line(setting).GetValue(settings) != null && (string)Label(setting).GetValue(blank) == "Medium")
+                    {
+                        Assert.Equal(tier + " " + setting, Label(setting).GetValue(settings) + " " + setting);
+                    }
+                }
+            }
+        }
+
+        [Fact]
         public void AnIniLineItDoesNotKnowReadsAsTheDefaultLabel()
         {
             GraphicsSettings settings = NewSettings();
