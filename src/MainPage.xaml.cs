@@ -449,11 +449,11 @@ namespace ROTTLauncher
                         Application.Current.Shutdown();
                         return;
                     } else { // If the error is just a warning, but continue with the game.
-                        string diagnosisMessage = string.Format("Subscribed Item Title: {0}\nWarning Message: {1}", titleBuffer.ToString(), ROTTSteamUGCUpdater.UpdatingStatusToHumanReadableString(statusEnum));
                         // Each warning is shown once: the timer keeps ticking while the box is open.
                         if (statusEnum != shownWarning)
                         {
                             shownWarning = statusEnum;
+                            string diagnosisMessage = string.Format("Subscribed Item Title: {0}\nWarning Message: {1}", titleBuffer.ToString(), ROTTSteamUGCUpdater.UpdatingStatusToHumanReadableString(statusEnum));
                             System.Windows.MessageBox.Show(diagnosisMessage, "Warning", System.Windows.MessageBoxButton.OK, MessageBoxImage.Exclamation);
                         }
                     }
