@@ -389,15 +389,15 @@ namespace ROTTLauncher
                     // Cleanup runs before ROTT.exe starts, so the updater is released before the
                     // game runs.
                     ROTTSteamUGCUpdater.Cleanup();
-                    Process RaknetProcess = Process.Start(MainWindow.folderRoot + "\\Binaries\\" + windowReference.ExGetOSDir() + "\\ROTT.exe", MainWindow.commandLineArgumentsForGame);
+                    Process gameProcess = Process.Start(MainWindow.folderRoot + "\\Binaries\\" + windowReference.ExGetOSDir() + "\\ROTT.exe", MainWindow.commandLineArgumentsForGame);
 
                     this.windowReference.Hide();
 
 					// Wait for game to exit, then close the launcher.
-					RaknetProcess.Refresh();
+					gameProcess.Refresh();
 					// This loop runs on the UI thread and sleeps 30 s per pass. The launcher stays
 					// hidden and only reaches Shutdown once the game process has exited.
-					while (!RaknetProcess.HasExited) {
+					while (!gameProcess.HasExited) {
 						// Each pass collects garbage, runs finalizers and then trims this
 						// process's working set through psapi, keeping the hidden launcher small
 						// while the game runs.
@@ -405,7 +405,7 @@ namespace ROTTLauncher
 						GC.WaitForPendingFinalizers();
 						EmptyWorkingSet(System.Diagnostics.Process.GetCurrentProcess().Handle);
 						System.Threading.Thread.Sleep(30000);
-						RaknetProcess.Refresh();
+						gameProcess.Refresh();
 					}
 					
 					System.Windows.Application.Current.Shutdown();
@@ -414,15 +414,15 @@ namespace ROTTLauncher
                 }
 
                 ROTTSteamUGCUpdater.UpdatingStatus statusEnum;
-                bool done;
+                bool isCriticalError;
                 // All four out values are refreshed each tick. Progress, readiness, status and the
                 // fatal flag always come from the same query.
-                ROTTSteamUGCUpdater.QueryUpdatingStatus(out ugcUpdatingProgress, out updateDoneAndReady, out statusEnum, out done);
+                ROTTSteamUGCUpdater.QueryUpdatingStatus(out ugcUpdatingProgress, out updateDoneAndReady, out statusEnum, out isCriticalError);
 
-                int titleLength, fileNameLength;
+                int fileIndexInQueue, filesCountInQueue;
                 // Each buffer's size is passed as its capacity minus one, so the call is given one
                 // slot less than the buffer holds.
-                ROTTSteamUGCUpdater.QueryProcessedFileDetails(titleBuffer, titleBuffer.Capacity - 1, fileNameBuffer, fileNameBuffer.Capacity - 1, out titleLength, out fileNameLength);
+                ROTTSteamUGCUpdater.QueryProcessedFileDetails(titleBuffer, titleBuffer.Capacity - 1, fileNameBuffer, fileNameBuffer.Capacity - 1, out fileIndexInQueue, out filesCountInQueue);
 
                 // Progress is capped at 100 so the lit bar never grows wider than the unlit bar.
                 if (ugcUpdatingProgress >= 100.0d) {
@@ -439,7 +439,7 @@ namespace ROTTLauncher
                 if (statusEnum != ROTTSteamUGCUpdater.UpdatingStatus.OK) {
 
                     // Cancel the update if it's a fatal error.
-                    if (done) {
+                    if (isCriticalError) {
 
                         ugcPollTimer.Stop();
                         ugcPollTimer.Tick -= ugcPollTimerTickHandler;
@@ -531,20 +531,20 @@ namespace ROTTLauncher
                 EnableButtonsDuringUpdate(false);
                 updateInProgress = true;
 
-                returnUserFeedback("Attempting updater connection");
+                ShowUserFeedback("Attempting updater connection");
 
-                string PATCHER_ARGS = MainWindow.folderRoot + "\\";
-                string RPSERVER = "patcher.example ";
-                RPSERVER += PATCHER_ARGS + " ";
-                RPSERVER += "patcher.example ";
-                RPSERVER += "1 ";
-                RPSERVER += "0 ";
-                RPSERVER += "60000 ";
-                RPSERVER += "1";
+                string patchFolder = MainWindow.folderRoot + "\\";
+                string patcherArguments = "patcher.example ";
+                patcherArguments += patchFolder + " ";
+                patcherArguments += "patcher.example ";
+                patcherArguments += "1 ";
+                patcherArguments += "0 ";
+                patcherArguments += "60000 ";
+                patcherArguments += "1";
 
                 RaknetProcess = new Process();
                 RaknetProcess.StartInfo.FileName = MainWindow.folderRoot + "\\Binaries\\RakNetPatcher.exe";
-                RaknetProcess.StartInfo.Arguments = RPSERVER;
+                RaknetProcess.StartInfo.Arguments = patcherArguments;
 
                 // Output redirection needs UseShellExecute off. BeginOutputReadLine must follow
                 // Start so OutputHandler receives lines asynchronously.
@@ -579,14 +579,14 @@ namespace ROTTLauncher
             {
                 if (data.Contains("ID_CONNECTION_REQUEST_ACCEPTED"))
                 {
-                    returnUserFeedback("Connection established - Preparing to download...");                   
+                    ShowUserFeedback("Connection established - Preparing to download...");                   
                     
                     return;
                 }
 
                 if (data.Contains("ID_AUTOPATCHER_FINISHED"))
                 {
-                    returnUserFeedback("Game was successfully patched!");
+                    ShowUserFeedback("Game was successfully patched!");
 
                     this.Dispatcher.Invoke(new Action(() =>
                     {
@@ -672,7 +672,7 @@ namespace ROTTLauncher
         //this method takes in the bytes downloaded and total bytes to download and returns a formatted string mostly for human readability
         private String GetStatisticsFormattedString(double partial, double total)
         {
-            String fileThings = "";
+            String statistics = "";
 
             // The unit is picked from the total, and the partial count uses the same unit so both
             // read alike. For example, a 5 MB total prints in KB, a 500 MB total in MB with two
@@ -680,26 +680,26 @@ namespace ROTTLauncher
             // than throwing, because this is double division.
             if (total < 1024 * 1024 * 10)// 10 megabytes
             {
-                fileThings = String.Format("{0:N0}KB / {1:N0}KB ({2:N0}%)", (partial / 1024), (total / 1024), 100.0 * (partial / total));
+                statistics = String.Format("{0:N0}KB / {1:N0}KB ({2:N0}%)", (partial / 1024), (total / 1024), 100.0 * (partial / total));
             }
             else if (total < 1024 * 1024 * 1024 * 1.1) // 1.1gb
             {
-                fileThings = String.Format("{0:N2}MB / {1:N2}MB ({2:N0}%)", (partial / 1048576), (total / 1048576), 100.0 * (partial / total));
+                statistics = String.Format("{0:N2}MB / {1:N2}MB ({2:N0}%)", (partial / 1048576), (total / 1048576), 100.0 * (partial / total));
             }
             else
             {
-                fileThings = String.Format("{0:N3}GB / {1:N3}GB ({2:N0}%)", (partial / 1073741824), (total / 1073741824), 100.0 * (partial / total));
+                statistics = String.Format("{0:N3}GB / {1:N3}GB ({2:N0}%)", (partial / 1073741824), (total / 1073741824), 100.0 * (partial / total));
             }
 
-            return fileThings;
+            return statistics;
         }
 
         //helper method to write out some text to our update text block
-        private void returnUserFeedback(String p)
+        private void ShowUserFeedback(String message)
         {
             this.Dispatcher.Invoke(new Action(() =>
             {
-                UserFeedbackTextbox.Text = p;
+                UserFeedbackTextbox.Text = message;
             }));
         }
 
@@ -747,7 +747,6 @@ namespace ROTTLauncher
 
             TextBox textBoxName = this.FindName(name[0] + "graphicSetting") as TextBox;
 
-            String textBoxNameAsString = textBoxName.Name;
             textBoxName.Text = changeTextboxValue(textBoxName.Text, true);
             
             // Special ludicrous case. Last option, forward is disabled.
@@ -785,7 +784,6 @@ namespace ROTTLauncher
             back.Fill.SetValue(ImageBrush.ImageSourceProperty, new BitmapImage(new Uri("pack://application:,,,/Images/PreviousOptionDownBTN.png")));
 
             TextBox textBoxName = this.FindName(name[0] + "graphicSetting") as TextBox;
-            String textBoxNameAsString = textBoxName.Name;
             textBoxName.Text = changeTextboxValue(textBoxName.Text, false);
 
             // Special Low case. First option, back is disabled.
@@ -820,17 +818,16 @@ namespace ROTTLauncher
         private void GraphicSettingOnDown(object sender, MouseButtonEventArgs e)
         {
             string[] name = GetNameValue(sender, "forwardBTN");
-            Rectangle textBoxName = this.FindName(name[1]) as Rectangle;
-            textBoxName.Fill.SetValue(ImageBrush.ImageSourceProperty, new BitmapImage(new Uri("pack://application:,,,/Images/NextOptionDownBTN.png")));
+            Rectangle forward = this.FindName(name[1]) as Rectangle;
+            forward.Fill.SetValue(ImageBrush.ImageSourceProperty, new BitmapImage(new Uri("pack://application:,,,/Images/NextOptionDownBTN.png")));
 
-            TextBox overallTitle = this.FindName(name[0] + "graphicSetting") as TextBox;
+            TextBox textBoxName = this.FindName(name[0] + "graphicSetting") as TextBox;
 
-            String textBoxNameAsString = textBoxName.Name;           
-            overallTitle.Text = changeTextboxValue(overallTitle.Text, true);
+            textBoxName.Text = changeTextboxValue(textBoxName.Text, true);
 
             
             // Only two options, this button is done until the other is pressed
-            textBoxName.IsEnabled = false;
+            forward.IsEnabled = false;
             
 
             Rectangle back = this.FindName(name[0] + "backBTN") as Rectangle;
@@ -845,17 +842,16 @@ namespace ROTTLauncher
         private void GraphicSettingOffDown(object sender, MouseButtonEventArgs e)
         {
             string[] name = GetNameValue(sender, "backBTN");
-            Rectangle textBoxName = this.FindName(name[1]) as Rectangle;
-            textBoxName.Fill.SetValue(ImageBrush.ImageSourceProperty, new BitmapImage(new Uri("pack://application:,,,/Images/PreviousOptionDownBTN.png")));
+            Rectangle back = this.FindName(name[1]) as Rectangle;
+            back.Fill.SetValue(ImageBrush.ImageSourceProperty, new BitmapImage(new Uri("pack://application:,,,/Images/PreviousOptionDownBTN.png")));
 
-            TextBox overallTitle = this.FindName(name[0] + "graphicSetting") as TextBox;
+            TextBox textBoxName = this.FindName(name[0] + "graphicSetting") as TextBox;
 
-            String textBoxNameAsString = textBoxName.Name;
-            overallTitle.Text = changeTextboxValue(overallTitle.Text, true);
+            textBoxName.Text = changeTextboxValue(textBoxName.Text, true);
 
 
             // Only two options, this button is done until the other is pressed
-            textBoxName.IsEnabled = false;
+            back.IsEnabled = false;
 
             Rectangle forward = this.FindName(name[0] + "forwardBTN") as Rectangle;
             if (forward.IsEnabled == false)
