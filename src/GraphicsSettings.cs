@@ -541,9 +541,8 @@ namespace ROTTLauncher
                     // window keeps its previous value.
                     if (lineCounter >= min_lines_rewrite && lineCounter <= max_lines_rewrite)
                     {
-                        foreach (string config_graphicSetting in graphicsArray)
+                        foreach (string config_key in graphicsArray)
                         {
-                            string config_key = config_graphicSetting;
                             // The key is everything before the first "=". For example,
                             // "MaxAnisotropy=8" yields the key "MaxAnisotropy", and a line with no
                             // "=" is never matched.
@@ -562,7 +561,7 @@ namespace ROTTLauncher
                                     // a private property whose name matches the ini key exactly,
                                     // including case.
                                     PropertyInfo myPropInfo = this.GetType().GetProperty(config_key, BindingFlags.NonPublic | BindingFlags.Instance);
-                                    myPropInfo.SetValue(this, (object)str, null);
+                                    myPropInfo.SetValue(this, str, null);
                                     break;
                                 }
                             }
@@ -616,8 +615,7 @@ namespace ROTTLauncher
                 {
                     Directory.CreateDirectory(myGameFolder);
                 }
-                string source_iniFilePath;
-                source_iniFilePath = MainWindow.folderRoot + @"\Binaries\Config\" + iniFileName;
+                string source_iniFilePath = MainWindow.folderRoot + @"\Binaries\Config\" + iniFileName;
                 File.Copy(source_iniFilePath, my_iniFilePath);
                 
                 
@@ -673,10 +671,9 @@ namespace ROTTLauncher
                                     if (key == config_graphicSetting_key)
                                     {
 
-                                        // Replacing the line with itself swaps the whole line for
-                                        // the new "key=value" text. Anything after the value on
-                                        // the old line is dropped.
-                                        str = str.Replace(str, config_graphicSetting);
+                                        // The whole line becomes the new "key=value" text.
+                                        // Anything after the value on the old line is dropped.
+                                        str = config_graphicSetting;
                                         break;
                                     }
                                 }
@@ -702,8 +699,7 @@ namespace ROTTLauncher
                         {
                             Directory.CreateDirectory(myGameFolder);
                         }
-                        string source_iniFilePath;
-                        source_iniFilePath = MainWindow.folderRoot + @"\Binaries\Config\" + iniFileName;
+                        string source_iniFilePath = MainWindow.folderRoot + @"\Binaries\Config\" + iniFileName;
                         File.Copy(source_iniFilePath, my_iniFilePath);
 
                     }
