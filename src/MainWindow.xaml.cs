@@ -112,7 +112,7 @@ namespace ROTTLauncher
 
         }
 
-        #region #1 Debug output
+        #region Debug output
         public void DebugOutput(string value)
         {
             // This overload looks for "debugmode" anywhere in the arguments. The string[] overload
@@ -141,7 +141,7 @@ namespace ROTTLauncher
         }
         #endregion
 
-        #region #2 Retrieve changelog
+        #region Retrieve changelog
 
         private string GetRootFolder()
         {
@@ -205,7 +205,7 @@ namespace ROTTLauncher
 
         #endregion
 
-        #region #3 Window dragging, as well as closing Alert dialogues via click
+        #region Window dragging, as well as closing Alert dialogues via click
         /* Drag the Window while the left mouse button is held down over the launcher, unless we're in the settings page dialogue, then dismiss dialogue */
         private void Window_MouseDown(object sender, MouseButtonEventArgs e)
         {
